@@ -1,0 +1,8 @@
+namespace IGCheckboxTree
+{
+    using System.Windows;
+
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,87 @@
+namespace IGCheckboxTree
+{
+    using System;
+    using System.ComponentModel;
+    using System.Linq.Expressions;
+
+    public class NotificationObject : INotifyPropertyChanged
+    {
+        #region event
+
+        private PropertyChangedEventHandler _handler;
+
+        #endregion
+
+        #region method
+
+        public void FirePropertyChanged<T>(
+            Expression<Func<T>> action)
+        {
+            var propertyName = GetPropertyName(action);
+            this.FirePropertyChanged(propertyName);
+        }
+
+        private static string GetPropertyName<T>(
+            Expression<Func<T>> action)
+        {
+            var expression = (MemberExpression)action.Body;
+            var propertyName = expression.Member.Name;
+            return propertyName;
+        }
+
+        private void FirePropertyChanged(string propertyName)
+        {
+            if (this._handler != null)
+            {
+                this._handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        public void FireAllPropertyChanged(
+            string propertyName)
+        {
+            if (this._handler != null)
+            {
+                this._handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        #endregion
+
+        #region INotifyPropertyChanged
+
+        public event PropertyChangedEventHandler PropertyChanged
+        {
+            add
+            {
+                PropertyChangedEventHandler oldHander;
+                PropertyChangedEventHandler currentHander = this._handler;
+                do
+                {
+                    oldHander = currentHander;
+                    PropertyChangedEventHandler newHander = (PropertyChangedEventHandler)Delegate.Combine(
+                        oldHander, value);
+                    currentHander = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(
+                        ref this._handler, newHander, oldHander);
+                }
+                while (currentHander != oldHander);
+            }
+            remove
+            {
+                PropertyChangedEventHandler oldHander;
+                PropertyChangedEventHandler currentHander = this._handler;
+                do
+                {
+                    oldHander = currentHander;
+                    PropertyChangedEventHandler newHander = (PropertyChangedEventHandler)Delegate.Remove(
+                        oldHander, value);
+                    currentHander = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(
+                        ref this._handler, newHander, oldHander);
+                }
+                while (currentHander != oldHander);
+            }
+        }
+
+        #endregion
+    }
+}
