@@ -84,6 +84,19 @@ namespace IGCheckboxTree
             {
                 _isChecked = value;
 
+                if (updateChildren && value.HasValue)
+                {
+                    foreach (var child in this.Children)
+                    {
+                        child.SetIsChecked(value, true, false);
+                    }
+                }
+
+                if (updateParent && this.Parent != null)
+                {
+                    this.Parent.VerifyCheckState();
+                }
+
                 this.FirePropertyChanged(() => this.IsChecked);
                 this.FirePropertyChanged(() => this.Accepted);
             }
