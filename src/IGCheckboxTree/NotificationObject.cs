@@ -54,31 +54,31 @@ namespace IGCheckboxTree
         {
             add
             {
-                PropertyChangedEventHandler oldHander;
-                PropertyChangedEventHandler currentHander = this._handler;
+                PropertyChangedEventHandler oldHandler;
+                PropertyChangedEventHandler currentHandler = this._handler;
                 do
                 {
-                    oldHander = currentHander;
-                    PropertyChangedEventHandler newHander = (PropertyChangedEventHandler)Delegate.Combine(
-                        oldHander, value);
-                    currentHander = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(
-                        ref this._handler, newHander, oldHander);
+                    oldHandler = currentHandler;
+                    PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)Delegate.Combine(
+                        oldHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(
+                        ref this._handler, newHandler, oldHandler);
                 }
-                while (currentHander != oldHander);
+                while (currentHandler != oldHandler);
             }
             remove
             {
-                PropertyChangedEventHandler oldHander;
-                PropertyChangedEventHandler currentHander = this._handler;
+                PropertyChangedEventHandler oldHandler;
+                PropertyChangedEventHandler currentHandler = this._handler;
                 do
                 {
-                    oldHander = currentHander;
-                    PropertyChangedEventHandler newHander = (PropertyChangedEventHandler)Delegate.Remove(
-                        oldHander, value);
-                    currentHander = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(
-                        ref this._handler, newHander, oldHander);
+                    oldHandler = currentHandler;
+                    PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)Delegate.Remove(
+                        oldHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(
+                        ref this._handler, newHandler, oldHandler);
                 }
-                while (currentHander != oldHander);
+                while (currentHandler != oldHandler);
             }
         }
 
