@@ -25,8 +25,7 @@ namespace IGCheckboxTree
             Expression<Func<T>> action)
         {
             var expression = (MemberExpression)action.Body;
-            var propertyName = expression.Member.Name;
-            return propertyName;
+            return expression.Member.Name;
         }
 
         private void FirePropertyChanged(string propertyName)

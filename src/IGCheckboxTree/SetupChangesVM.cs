@@ -1,7 +1,6 @@
 namespace IGCheckboxTree
 {
     using System.Collections.ObjectModel;
-    using IGCheckboxTree;
 
     public class SetupChangesVM : NotificationObject
     {
