@@ -26,7 +26,7 @@ namespace IGCheckboxTree
 
         private ObservableCollection<Item> DoDifferences()
         {
-            Item Parent = 
+            Item root = 
                 new Item("All Billing Types", false, false)
                 {
                     Children =
@@ -190,10 +190,10 @@ namespace IGCheckboxTree
                     }
                 };
 
-            Parent.Initialize();
+            root.Initialize();
 
             ObservableCollection<Item> tempAllItems = new ObservableCollection<Item>();
-            tempAllItems.Add(Parent);
+            tempAllItems.Add(root);
 
             return tempAllItems;
         }
